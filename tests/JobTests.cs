@@ -63,8 +63,8 @@ namespace CrossCuttingServicesLegacy.Tests
         [Fact]
         public void ReadFileContents_ReturnsWholeText_WrapsMissingFile()
         {
-            File.WriteAllText(this.tempFile, "{\"Name\":\"cafe\"}\nline two");
-            Assert.Equal("{\"Name\":\"cafe\"}\nline two", this.accessor.ReadFileContents(this.tempFile));
+            File.WriteAllText(this.tempFile, "{\"Name\":\"café\"}\nline two");
+            Assert.Equal("{\"Name\":\"café\"}\nline two", this.accessor.ReadFileContents(this.tempFile));
 
             var missing = Assert.Throws<FileAccessException>(() => this.accessor.ReadFileContents(this.missingFile));
             Assert.IsType<FileNotFoundException>(missing.InnerException);
