@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -63,7 +64,7 @@ namespace CrossCuttingServicesLegacy.Tests
         [Fact]
         public void ReadFileContents_ReturnsWholeText_WrapsMissingFile()
         {
-            File.WriteAllText(this.tempFile, "{\"Name\":\"café\"}\nline two");
+            File.WriteAllText(this.tempFile, "{\"Name\":\"café\"}\nline two", new UTF8Encoding(true));
             Assert.Equal("{\"Name\":\"café\"}\nline two", this.accessor.ReadFileContents(this.tempFile));
 
             var missing = Assert.Throws<FileAccessException>(() => this.accessor.ReadFileContents(this.missingFile));
