@@ -15,7 +15,7 @@ namespace CrossCuttingServicesLegacy.Tests
     /// <summary>
     /// Each test gets its own temp file, deleted afterwards; the classes are wired as a caller wires them.
     /// </summary>
-    public class JobTests : IDisposable
+    public class CrossCuttingServicesTests : IDisposable
     {
         private readonly string tempFile = Path.GetTempFileName();
         private readonly string missingFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
@@ -23,7 +23,7 @@ namespace CrossCuttingServicesLegacy.Tests
         private readonly FileSystemAccessor accessor = new FileSystemAccessor();
         private readonly JsonFileParser parser;
 
-        public JobTests()
+        public CrossCuttingServicesTests()
         {
             this.parser = new JsonFileParser(this.converter, this.accessor);
         }
